@@ -1,0 +1,14 @@
+// Stand-in for GameAnalytics, an analytics service: each event is printed.
+using System;
+
+namespace GameAnalyticsSDK
+{
+    public enum GAProgressionStatus { Start, Complete }
+
+    public static class GameAnalytics
+    {
+        public static void Initialize() => Console.WriteLine("analytics: initialized");
+        public static void NewProgressionEvent(GAProgressionStatus status, string progression) => Console.WriteLine("analytics: " + status + " " + progression);
+        public static void NewProgressionEvent(GAProgressionStatus status, string progression, int score) => Console.WriteLine("analytics: " + status + " " + progression + " " + score);
+    }
+}
