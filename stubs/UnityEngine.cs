@@ -276,7 +276,8 @@ namespace UnityEngine
             {
                 foreach (string line in File.ReadAllLines(path))
                 {
-                    data[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1);
+                    string[] pair = line.Split('=', 2);
+                    data[pair[0]] = pair[1];
                 }
             }
             return data;
@@ -341,6 +342,8 @@ namespace UnityEngine
             }
             invokes.Clear();
             destroys.Clear();
+            awoken.Clear();
+            started.Clear();
         }
 
         static void Call(string method, HashSet<Component> once)
