@@ -3,7 +3,7 @@ using System;
 
 namespace GameAnalyticsSDK
 {
-    public enum GAProgressionStatus { Start, Complete }
+    public enum GAProgressionStatus { Start, Fail }
 
     public static class GameAnalytics
     {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using DiasGames.ThirdPersonSystem;
 using UnityEngine;
 using UnityEngine.UI;
@@ -148,6 +149,7 @@ public class GameTests : IDisposable
         Assert.True(Modules.gameOver && Modules.lockControll);
         Assert.True(gm.boxGameOver.activeSelf);
         Assert.Equal(gm.audioLose, gm.audioSounds.clip);
+        Assert.Contains("analytics: Fail game 1", output.ToString());
     }
 
     [Fact]
@@ -314,6 +316,12 @@ public class GameTests : IDisposable
         Assert.Equal(10, floors.Count);
         Assert.Equal("roof(Clone)", Tower()[11].gameObject.name);
         Assert.All(Enumerable.Range(1, 9), i => Assert.NotEqual(floors[i - 1], floors[i]));
+
+        // With one floor prefab the floors repeat, and the build still ends
+        gm.listFloors.RemoveAt(1);
+        gm.ButResetClick();
+        Assert.True(Task.Run(() => Frames(300)).Wait(10000));
+        Assert.Equal(10, Tower().Count(f => f.GetComponent<Floors>() != null));
     }
 
     [Fact]

@@ -148,7 +148,7 @@ public class GameManager : MonoBehaviour
                         while (true)
                         {
                             newIndexFloor = Random.Range(0, listFloors.Count);
-                            if (newIndexFloor != oldIndexFloor)
+                            if (newIndexFloor != oldIndexFloor || listFloors.Count == 1)
                                 break;
                         }
                         oldIndexFloor = newIndexFloor;

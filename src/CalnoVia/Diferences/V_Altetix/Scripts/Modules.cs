@@ -87,7 +87,7 @@ public class Modules : MonoBehaviour
 
         MMVibrationManager.Haptic(HapticTypes.Failure, false);
 
-		GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete, "game", Modules.levelUnlocked);
+		GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Fail, "game", Modules.levelUnlocked);
 
 		
 		print("game over");
