@@ -196,7 +196,7 @@ public class GameManager : MonoBehaviour
 				}
             }
             countRunCreate += 1;
-            processCreate.fillAmount = (float)countRunCreate / (float)totalTimeCreate;
+            processCreate.fillAmount = (float)countRunCreate / totalTimeCreate;
         }
     }
 
@@ -634,13 +634,13 @@ public class GameManager : MonoBehaviour
     //other effect
     public void ShowEffectArrow(Vector3 point)
     {
-        GameObject eftClone = Instantiate(effectArrow, point, Quaternion.identity) as GameObject;
+        GameObject eftClone = Instantiate(effectArrow, point, Quaternion.identity);
         Destroy(eftClone, 3f);
     }
 
     public void ShowEffectObstacle(Vector3 point)
     {
-        GameObject eftClone = Instantiate(effectObstacle, point, Quaternion.identity) as GameObject;
+        GameObject eftClone = Instantiate(effectObstacle, point, Quaternion.identity);
         Destroy(eftClone, 3f);
     }
 
