@@ -121,9 +121,8 @@ public class GameManager : MonoBehaviour
                         Floors fOld = containFloor.transform.GetChild(containFloor.transform.childCount - 1).GetComponent<Floors>();
                         if (fOld != null)
                         {
-                            float ffHeightOld = fOld.height;
                             containCamera.transform.position = new Vector3(containCamera.transform.position.x,
-                                containCamera.transform.position.y - ffHeightOld,
+                                containCamera.transform.position.y - fOld.height,
                                 containCamera.transform.position.z);
                         }
 
@@ -160,9 +159,8 @@ public class GameManager : MonoBehaviour
                         Floors f = newFloor.GetComponent<Floors>();
                         if (f != null)
                         {
-                            float ffHeight = f.height;
                             containCamera.transform.position = new Vector3(containCamera.transform.position.x,
-                                containCamera.transform.position.y + ffHeight,
+                                containCamera.transform.position.y + f.height,
                                 containCamera.transform.position.z);
                         }
 

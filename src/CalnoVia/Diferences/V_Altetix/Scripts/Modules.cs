@@ -73,8 +73,7 @@ public class Modules : MonoBehaviour
         gameManager.PlayAudioLose();
 
 
-        Rigidbody gRigBody = myHeroNow.GetComponent<Rigidbody>();
-        gRigBody.isKinematic = isKinematic;
+        myHeroNow.GetComponent<Rigidbody>().isKinematic = isKinematic;
         if (inputManager != null)
         {
             inputManager.Move = Vector2.zero;
@@ -185,8 +184,7 @@ public class Modules : MonoBehaviour
     {
         idHeroSelect = PlayerPrefs.GetInt("IdCharacter", idHeroSelect);
 
-        string txtHerol = PlayerPrefs.GetString("ListCharacter", "0");
-        string[] txtList = txtHerol.Split(';');
+        string[] txtList = PlayerPrefs.GetString("ListCharacter", "0").Split(';');
 
         listHeroUnlock = new List<int>();
 
